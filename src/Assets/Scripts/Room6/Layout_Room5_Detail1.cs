@@ -1,0 +1,162 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Layout_Room5_Detail4 : L3_LayoutController
+{
+	bool pressButton;
+	SpriteRenderer panel1;
+	SpriteRenderer panel2;
+	SpriteRenderer panel3;
+	SpriteRenderer panel4;
+	int[] panel = { 0, 1, 1, 1, 1 }; //0はから　1~5まで
+
+	static Dictionary<string, GameObject> roomGO = new Dictionary<string, GameObject>();
+
+	public override IEnumerator OnActiveLayout()
+	{
+		UserData.IsDetail = true;
+		Layout_Game.roomGO = new Dictionary<string, GameObject>();
+		Layout_Game.GetAllGameObject(gameObject);
+		roomGO = Layout_Game.roomGO;
+
+		L3_ClickEvent.SetOnClickEvent(roomGO["Panel_1"], () => { ClickPanel(1); }, true);
+		L3_ClickEvent.SetOnClickEvent(roomGO["Panel_2"], () => { ClickPanel(2); }, true);
+		L3_ClickEvent.SetOnClickEvent(roomGO["Panel_3"], () => { ClickPanel(3); }, true);
+		L3_ClickEvent.SetOnClickEvent(roomGO["Panel_4"], () => { ClickPanel(4); }, true);
+
+		L3_ClickEvent.SetOnClickEvent(roomGO["ButtonOK"], () => { pressButton = false; ButtonColorChange(); AnswerCheck(); }, false);
+		L3_ClickEvent.SetOnPressEvent(roomGO["ButtonOK"], () => { pressButton = true; ButtonColorChange(); }, false);
+
+		L3_ClickEvent.SetOnClickEvent(roomGO["QuestBox"], () => { BoxOpen(); }, false);
+		L3_ClickEvent.SetOnClickEvent(roomGO["Driver"], () => { Item15Get(); }, false);
+		L3_ClickEvent.SetOnClickEvent(roomGO["QuestBoxBase"], () => { if (!UserData.GetFlag("Question4Clear")) { return; } Layout_Game.SetTapText("niga", "どこに置けばいいかわからない雑貨がいっぱいです…"); }, false);
+
+		if (UserData.GetFlag("QuestBoxOpen")) { UserData.SetFlag("QuestBoxOpen", false); }
+
+		SetQuestion();
+		ChangeImagesByFlag();
+		Layout_Game.SetArrow();
+
+		yield return null;
+	}
+
+	private void Update()
+    {
+		if (pressButton)
+        {
+			ButtonColorChange();
+        }
+    }
+
+    void ChangeImagesByFlag()
+    {
+		if (UserData.GetFlag("QuestBoxOpen")) { roomGO["QuestBox"].SetActive(false); }
+		if (UserData.GetFlag("Item15Get")) { roomGO["Driver"].SetActive(false); }
+		if (UserData.GetFlag("Question4Clear")) { roomGO["ButtonOK"].SetActive(false); }
+	}
+
+	void BoxOpen()
+    {
+		if (!UserData.GetFlag("Question4Clear")) { return; }
+		UserData.SetFlag("QuestBoxOpen", true);
+		ChangeImagesByFlag();
+    }
+
+	void Item15Get()
+    {
+		if (UserData.GetFlag("ItemMax")) { Layout_Game.SetTapText("naki", "アイテムがいっぱいみたいです"); return; }
+		Layout_Game.GetItem(15);
+		UserData.SetFlag("Item15Get", true);
+		Layout_Game.SetTapText("warai", "そうだそうだ、ここに入れたんでした♪");
+		L3_Sound.PlaySEAutoChannel(L3_Asset.Load("item_get", typeof(AudioClip)) as AudioClip, 0.7f);
+		ChangeImagesByFlag();
+    }
+
+	void SetQuestion()
+    {
+		panel1 = roomGO["Panel_1"].GetComponent<SpriteRenderer>();
+		panel2 = roomGO["Panel_2"].GetComponent<SpriteRenderer>();
+		panel3 = roomGO["Panel_3"].GetComponent<SpriteRenderer>();
+		panel4 = roomGO["Panel_4"].GetComponent<SpriteRenderer>();
+
+		if (!UserData.GetFlag("Question4Clear"))
+        {
+			panel = new int[]
+			{
+				0,
+				1,
+				1,
+				1,
+				1
+			};
+        }
+		else
+        {
+			panel = new int[]
+			{
+				0,
+				2,
+				4,
+				5,
+				3
+			};
+        }
+		panel1.sprite = L3_Asset.Load("Room5_Detail4_Panel_1_" + panel[1], typeof(Sprite)) as Sprite;
+		panel2.sprite = L3_Asset.Load("Room5_Detail4_Panel_2_" + panel[2], typeof(Sprite)) as Sprite;
+		panel3.sprite = L3_Asset.Load("Room5_Detail4_Panel_3_" + panel[3], typeof(Sprite)) as Sprite;
+		panel4.sprite = L3_Asset.Load("Room5_Detail4_Panel_4_" + panel[4], typeof(Sprite)) as Sprite;
+	}
+
+	void ClickPanel(int panelNumber)
+    {
+		if (UserData.GetFlag("Question4Clear"))
+		{
+			BoxOpen();
+			return;
+		}
+		panel[panelNumber]++;
+		if (panel[panelNumber] > 5) { panel[panelNumber] = 1; }
+
+		if (panelNumber == 1) 
+		{
+			panel1.sprite = L3_Asset.Load("Room5_Detail4_Panel_1_" + panel[panelNumber], typeof(Sprite)) as Sprite;
+		}
+		else if (panelNumber == 2) 
+		{
+			panel2.sprite = L3_Asset.Load("Room5_Detail4_Panel_2_" + panel[panelNumber], typeof(Sprite)) as Sprite;
+		}
+		else if (panelNumber == 3)
+		{
+			panel3.sprite = L3_Asset.Load("Room5_Detail4_Panel_3_" + panel[panelNumber], typeof(Sprite)) as Sprite;
+		}
+		else if (panelNumber == 4)
+		{
+			panel4.sprite = L3_Asset.Load("Room5_Detail4_Panel_4_" + panel[panelNumber], typeof(Sprite)) as Sprite;
+		}
+		L3_Sound.PlaySEAutoChannel(L3_Asset.Load("button_tap", typeof(AudioClip)) as AudioClip, 0.7f);
+	}
+
+	void AnswerCheck()
+    {
+		if (UserData.GetFlag("Question4Clear")) { BoxOpen(); return; }
+
+		if (panel[1] == 2 && panel[2] == 4 && panel[3] == 5 && panel[4] == 3)
+		{
+			UserData.SetFlag("Question4Clear", true);
+			Layout_Game.SetTapText("niga", "解けたあ～");
+			L3_Sound.PlaySEAutoChannel(L3_Asset.Load("answer", typeof(AudioClip)) as AudioClip, 0.7f);
+		}
+		else
+        {
+			L3_Sound.PlaySEAutoChannel(L3_Asset.Load("hazure", typeof(AudioClip)) as AudioClip, 0.7f);
+			SetQuestion();
+		}
+	}
+
+	void ButtonColorChange()
+    {
+		if (!pressButton) { roomGO["ButtonOK"].GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1); }
+		else { roomGO["ButtonOK"].GetComponent<SpriteRenderer>().color = new Color(0.5f, 0.5f, 0.5f, 1); }
+	}
+}
