@@ -40,7 +40,7 @@ public class L3 {
         _camera = L3_GO.transform.Find("Camera28_L3").GetComponent<Camera>();
 
         blackOutSR = L3_GO.transform.Find("Camera28_L3/BlackOut").GetComponent<SpriteRenderer>();
-        blackOutSR.transform.localScale = new Vector3(WebclapUnityPlugin4.BASE_WIDTH / 64f + 1f, WebclapUnityPlugin4.BASE_HEIGHT / 64f + 1f, 1);
+        blackOutSR.transform.localScale = new Vector3(DornetroUnityPlugin4.BASE_WIDTH / 64f + 1f, DornetroUnityPlugin4.BASE_HEIGHT / 64f + 1f, 1);
 
         debugLogButton = L3_GO.transform.Find("Camera28_L3/DebugLog/Button").GetComponent<SpriteRenderer>();
         var lp = _camera.ScreenToWorldPoint(new Vector3(0,Screen.height,0));
@@ -48,10 +48,10 @@ public class L3 {
 
 
         debugLogBackground = L3_GO.transform.Find("Camera28_L3/DebugLog/Window/Alpha").GetComponent<SpriteRenderer>();
-        debugLogBackground.transform.localScale = new Vector3(WebclapUnityPlugin4.BASE_WIDTH / 64f + 1f, WebclapUnityPlugin4.BASE_HEIGHT / 64f + 1f, 1);
+        debugLogBackground.transform.localScale = new Vector3(DornetroUnityPlugin4.BASE_WIDTH / 64f + 1f, DornetroUnityPlugin4.BASE_HEIGHT / 64f + 1f, 1);
 
         debugLogtext = L3_GO.transform.Find("Camera28_L3/DebugLog/Window/Text").GetComponent<TextMesh>();
-        debugLogtext.transform.localPosition = new Vector3(-WebclapUnityPlugin4.BASE_WIDTH / 2f, WebclapUnityPlugin4.BASE_HEIGHT / 2f, -1);
+        debugLogtext.transform.localPosition = new Vector3(-DornetroUnityPlugin4.BASE_WIDTH / 2f, DornetroUnityPlugin4.BASE_HEIGHT / 2f, -1);
 
 
         debugLogWindow = L3_GO.transform.Find("Camera28_L3/DebugLog/Window").gameObject;
@@ -64,13 +64,13 @@ public class L3 {
             debugLogButton.gameObject.SetActive(false);
         }
 
-        L3_GO.transform.Find("Camera28_L3/AntiOverflow/Top").localScale = new Vector3(WebclapUnityPlugin4.BASE_WIDTH / 64f + 4f, 4, 1);
+        L3_GO.transform.Find("Camera28_L3/AntiOverflow/Top").localScale = new Vector3(DornetroUnityPlugin4.BASE_WIDTH / 64f + 4f, 4, 1);
         L3_GO.transform.Find("Camera28_L3/AntiOverflow/Top").localPosition = new Vector3(0, 768, 1);
-        L3_GO.transform.Find("Camera28_L3/AntiOverflow/Bottom").localScale = new Vector3(WebclapUnityPlugin4.BASE_WIDTH / 64f + 4f, 4, 1);
+        L3_GO.transform.Find("Camera28_L3/AntiOverflow/Bottom").localScale = new Vector3(DornetroUnityPlugin4.BASE_WIDTH / 64f + 4f, 4, 1);
         L3_GO.transform.Find("Camera28_L3/AntiOverflow/Bottom").localPosition = new Vector3(0, -768, 1);
-        L3_GO.transform.Find("Camera28_L3/AntiOverflow/Left").localScale = new Vector3(4, WebclapUnityPlugin4.BASE_HEIGHT / 64f + 4f, 1);
+        L3_GO.transform.Find("Camera28_L3/AntiOverflow/Left").localScale = new Vector3(4, DornetroUnityPlugin4.BASE_HEIGHT / 64f + 4f, 1);
         L3_GO.transform.Find("Camera28_L3/AntiOverflow/Left").localPosition = new Vector3(-488, 0, 1);
-        L3_GO.transform.Find("Camera28_L3/AntiOverflow/Right").localScale = new Vector3(4, WebclapUnityPlugin4.BASE_HEIGHT / 64f + 4f, 1);
+        L3_GO.transform.Find("Camera28_L3/AntiOverflow/Right").localScale = new Vector3(4, DornetroUnityPlugin4.BASE_HEIGHT / 64f + 4f, 1);
         L3_GO.transform.Find("Camera28_L3/AntiOverflow/Right").localPosition = new Vector3(488, 0, 1);
 
 

@@ -30,7 +30,7 @@ public class Popup_GetItem : L3_LayoutController {
       Layout_Game.GO["TapTextArea"].SetActive(false);
 
       if(UserData.GetFlag("Item11Get") && !UserData.GetFlag("ShowStory2")) {
-        Layout_Game.ChangeRoom(UserData.nowRoom);
+        Layout_Game.ChangeRoom(UserData.nowRoom, 0);
       }
 
     });

@@ -35,6 +35,7 @@ public class AssetList
 		L3_Asset.Add ("Layout_HintMore"				, L3_Asset.AssetType.Resources	, "Scenes/MainScene/Layout/Hint"								, "");
 		L3_Asset.Add ("Layout_Clear"				, L3_Asset.AssetType.Resources	, "Scenes/MainScene/Layout/Clear"								, "");
 		L3_Asset.Add ("Layout_Story"				, L3_Asset.AssetType.Resources	, "Scenes/MainScene/Layout/Story"								, "");
+		L3_Asset.Add ("StoryData"					, L3_Asset.AssetType.Resources	, "Scenes/MainScene/Layout/Story"								, "");
 		L3_Asset.Add ("Layout_Room1"				, L3_Asset.AssetType.Resources	, "Scenes/MainScene/Layout/Game/Room"							, "");
 		L3_Asset.Add ("Layout_Room1_Detail1"		, L3_Asset.AssetType.Resources	, "Scenes/MainScene/Layout/Game/Room"							, "");
 		L3_Asset.Add ("Layout_Room1_Detail2"		, L3_Asset.AssetType.Resources	, "Scenes/MainScene/Layout/Game/Room"							, "");

@@ -46,6 +46,9 @@ public class Initializer : L3_Initializer
 				API.serverURL = "http://test.game-server.example/test/Escape_SevenJewel/";
 			}
 		}
+		// 環境変数 API_SERVER_URL があればそちらを接続先にする
+		string url = Environment.GetEnvironmentVariable ("API_SERVER_URL");
+		if (!string.IsNullOrEmpty (url)) API.serverURL = url;
 		
 		// タッチエフェクトを作成する
 		L3_Main.UpdateAction = () =>

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+// L3_Prefabの"LayoutRoot"に付く。レイアウトはこの下に置かれる
+public class L3_LayoutRoot : MonoBehaviour
+{
+    public static GameObject lyaoutRootObject;
+
+    void Awake()
+    {
+        lyaoutRootObject = gameObject;
+    }
+}

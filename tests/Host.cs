@@ -1,0 +1,69 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+
+// The game as the README starts it: the server stand-in on a free loopback port, then the example host fed commands.
+public sealed class Server : IDisposable
+{
+    readonly Process process;
+    public readonly string Url;
+
+    public Server(params string[] options)
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        Url = "http://127.0.0.1:" + port + "/";
+        var info = Host.Dotnet("stubs/GameServer", "GameServer.dll");
+        info.ArgumentList.Add(port.ToString());
+        foreach (var o in options) info.ArgumentList.Add(o);
+        process = Process.Start(info);
+        process.StandardOutput.ReadLine(); // listening on ...
+        process.StandardOutput.ReadToEndAsync();
+    }
+
+    public void Dispose()
+    {
+        process.Kill();
+        process.WaitForExit();
+    }
+}
+
+public static class Host
+{
+    public static readonly string Repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
+
+    public static ProcessStartInfo Dotnet(string project, string dll)
+    {
+        var info = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+        info.ArgumentList.Add(Path.Combine(Repo, project, "bin", new DirectoryInfo(AppContext.BaseDirectory).Parent.Name, "net10.0", dll));
+        return info;
+    }
+
+    public static string NewData()
+    {
+        var dir = Path.Combine(Path.GetTempPath(), "sevenjewel-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    // Runs the example host with these commands (one a line) and returns all it printed.
+    public static string Play(string serverUrl, string data, string commands, bool debug = false)
+    {
+        var info = Dotnet("example", "Example.dll");
+        if (debug) info.ArgumentList.Add("--debug");
+        info.Environment["API_SERVER_URL"] = serverUrl;
+        info.Environment["PERSISTENT_DATA_PATH"] = data;
+        using (var process = Process.Start(info))
+        {
+            var output = process.StandardOutput.ReadToEndAsync();
+            process.StandardInput.Write(commands.Replace("; ", "\n") + "\n");
+            process.StandardInput.Close();
+            if (!process.WaitForExit(120000)) process.Kill();
+            return output.Result;
+        }
+    }
+}
