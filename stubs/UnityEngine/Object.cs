@@ -212,7 +212,7 @@ namespace UnityEngine
             copy.name = original.name + "(Clone)";
             foreach (var pair in new List<KeyValuePair<object, object>>(map))
             {
-                if (pair.Key is Component) CopyFields((Component)pair.Key, (Component)pair.Value, map);
+                if (pair.Key is Component && !(pair.Key is Transform)) CopyFields((Component)pair.Key, (Component)pair.Value, map);
             }
             foreach (var g in copy.Tree()) g.live = true;
             Player.roots.Add(copy);
@@ -247,7 +247,7 @@ namespace UnityEngine
             {
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) && t.Assembly != typeof(Object).Assembly) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) && t != typeof(Behaviour)) continue;
                     if (f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
