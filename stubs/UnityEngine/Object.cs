@@ -248,7 +248,7 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) && t != typeof(Behaviour)) continue;
-                    if (f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
             }
