@@ -38,7 +38,6 @@ namespace UnityEngine.Networking
 
         public DownloadHandler downloadHandler = new DownloadHandler();
         public string error { get; private set; }
-        public long responseCode { get; private set; }
         public bool isNetworkError { get; private set; }
         public bool isHttpError { get; private set; }
 
@@ -67,10 +66,9 @@ namespace UnityEngine.Networking
                 try
                 {
                     var response = request.task.GetAwaiter().GetResult();
-                    request.responseCode = (long)response.StatusCode;
                     request.downloadHandler.data = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
                     request.isHttpError = !response.IsSuccessStatusCode;
-                    if (request.isHttpError) request.error = "HTTP/1.1 " + request.responseCode;
+                    if (request.isHttpError) request.error = "HTTP/1.1 " + (int)response.StatusCode;
                 }
                 catch (Exception e)
                 {

@@ -349,23 +349,12 @@ namespace UnityEngine
             }
         }
 
-        public void SetParent(Transform p)
-        {
-            parent = p;
-        }
-
         internal void SetParentField(Transform p)
         {
             if (parentField != null) parentField.children.Remove(this);
             else Player.roots.Remove(go);
             parentField = p;
             if (p != null) p.children.Add(this);
-        }
-
-        public Vector3 position
-        {
-            get { return parentField == null ? localPosition : parentField.position + localPosition; }
-            set { localPosition = parentField == null ? value : value - parentField.position; }
         }
 
         public int childCount
@@ -405,14 +394,6 @@ namespace UnityEngine
             Player.coroutines.Add(c);
             c.Step();
             return c;
-        }
-
-        public void StopAllCoroutines()
-        {
-            foreach (var c in Player.coroutines)
-            {
-                if (c.owner == this) c.done = true;
-            }
         }
     }
 }

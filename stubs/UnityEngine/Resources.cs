@@ -32,11 +32,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static T Load<T>(string path) where T : Object
-        {
-            return (T)Load(path, typeof(T));
-        }
-
         public static T[] LoadAll<T>(string path) where T : Object
         {
             var dir = Path.Combine(root, path);

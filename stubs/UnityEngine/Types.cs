@@ -39,34 +39,9 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 zero
-        {
-            get { return new Vector3(0, 0, 0); }
-        }
-
         public static Vector3 one
         {
             get { return new Vector3(1, 1, 1); }
-        }
-
-        public static Vector3 operator +(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-        }
-
-        public static Vector3 operator -(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        }
-
-        public static Vector3 operator *(Vector3 a, float d)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ", " + z + ")";
         }
     }
 
@@ -80,36 +55,6 @@ namespace UnityEngine
             this.g = g;
             this.b = b;
             this.a = a;
-        }
-
-        public static Color white
-        {
-            get { return new Color(1, 1, 1, 1); }
-        }
-    }
-
-    public static class Mathf
-    {
-        public const float PI = (float)Math.PI;
-
-        public static float Pow(float f, float p)
-        {
-            return (float)Math.Pow(f, p);
-        }
-
-        public static float Sin(float f)
-        {
-            return (float)Math.Sin(f);
-        }
-
-        public static float Clamp01(float f)
-        {
-            return Math.Clamp(f, 0f, 1f);
-        }
-
-        public static float Lerp(float a, float b, float t)
-        {
-            return a + (b - a) * Clamp01(t);
         }
     }
 
@@ -145,7 +90,7 @@ namespace UnityEngine
     public class SpriteRenderer : Component
     {
         public Sprite sprite;
-        public Color color = Color.white;
+        public Color color = new Color(1, 1, 1);
     }
 
     public class TextMesh : Component
@@ -182,7 +127,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
         int playedFrame = -1;
 
         public bool isPlaying
@@ -197,10 +141,6 @@ namespace UnityEngine
             Console.WriteLine("[Sound] " + clip.name);
         }
 
-        public void Stop()
-        {
-            playedFrame = -1;
-        }
     }
 
     public class YieldInstruction
@@ -369,11 +309,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             Values[key] = value;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
         }
 
         public static void DeleteAll()
