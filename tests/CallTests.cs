@@ -5,7 +5,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -240,10 +239,7 @@ public class CallTests
             using (var w = new StreamWriter(archive.CreateEntry("Test.prefab").Open())) w.Write("{\"name\":\"Test\"}");
             using (var w = new StreamWriter(archive.CreateEntry("Note.txt").Open())) w.Write("七つの宝石");
         }
-        var tcp = new TcpListener(IPAddress.Loopback, 0);
-        tcp.Start();
-        string url = "http://127.0.0.1:" + ((IPEndPoint)tcp.LocalEndpoint).Port + "/";
-        tcp.Stop();
+        string url = "http://127.0.0.1:" + Host.FreePort() + "/";
         using (var http = new HttpListener())
         {
             http.Prefixes.Add(url);

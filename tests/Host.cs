@@ -12,10 +12,7 @@ public sealed class Server : IDisposable
 
     public Server(params string[] options)
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
+        int port = Host.FreePort();
         Url = "http://127.0.0.1:" + port + "/";
         var info = Host.Dotnet("stubs/GameServer", "GameServer.dll");
         info.ArgumentList.Add(port.ToString());
@@ -35,6 +32,16 @@ public sealed class Server : IDisposable
 public static class Host
 {
     public static readonly string Repo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
+
+    // A loopback port where nothing listens now.
+    public static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
 
     public static ProcessStartInfo Dotnet(string project, string dll)
     {
