@@ -23,7 +23,9 @@ namespace UnityEngine
 
         public static Object Load(string path, Type type)
         {
-            foreach (var file in Directory.Exists(Path.GetDirectoryName(Path.Combine(root, path))) ? Directory.GetFiles(Path.GetDirectoryName(Path.Combine(root, path))) : new string[0])
+            var dir = Path.GetDirectoryName(Path.Combine(root, path));
+            if (!Directory.Exists(dir)) return null;
+            foreach (var file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))
             {
                 if (Path.GetFileNameWithoutExtension(file) != Path.GetFileName(path)) continue;
                 var asset = LoadFile(file, type);
