@@ -146,7 +146,7 @@ public class PlayTests
         {
             var output = Host.Play(server.Url, Saved(Tutorial + ",\"0_HintCoin\":2"),
                 "tap ButtonStart; tap ButtonHint 2; screen; tap ChangeArrowRight 2; screen; tap ChangeArrowRight 2; screen; tap ChangeArrowLeft 2; "
-                + "tap Base; screen; tap ButtonYes 2; screen; tap ButtonMoreHint; tap ButtonYes 2; screen; tap ButtonFeature; tap ButtonEscape; "
+                + "tap List_8/Base; screen; tap ButtonYes 2; screen; tap ButtonMoreHint; tap ButtonYes 2; screen; tap ButtonFeature; tap ButtonEscape; "
                 + "tap ButtonBackToHint 2; screen; tap ButtonMoreHint 2; screen; tap ButtonBackToHintList 2; screen; tap ButtonBack 2; screen");
             var s = Screens(output);
             Assert.Contains("Layout_HintList(Clone)", s[1]);
@@ -165,9 +165,9 @@ public class PlayTests
             Assert.Equal(1, Count(s[3], "ListText sprite"));
             Assert.Contains("Popup_UseHintCoin(Clone)", s[4]);
             Assert.Contains("Layout_Hint(Clone)\n        NumberW_1 sprite=NumberW_1\n", s[5]);
-            Assert.Contains("HintText sprite=Hint_HintText_12\n        Hint_MoreCoin\n", s[5]);
+            Assert.Contains("HintText sprite=Hint_HintText_8\n        Hint_MoreCoin\n", s[5]);
             Assert.Contains("Layout_HintMore(Clone)\n        NumberW_1 sprite=NumberW_0\n", s[6]);
-            Assert.Contains("HintText sprite=Hint_MoreHintText_12\n", s[6]);
+            Assert.Contains("HintText sprite=Hint_MoreHintText_8\n", s[6]);
             Assert.Contains("[URL] http://home.game-server.example/category.html?category=leave\n", output);
             Assert.Contains("[URL] http://home.game-server.example/category.html?category=escape\n", output);
             Assert.Contains("Layout_Hint(Clone)", s[7]);
