@@ -152,6 +152,39 @@ public class CallTests
         Assert.True(succeeded);
         Assert.True(ServerTime.IsSynced);
         Assert.InRange(ServerTime.GetUnixTime() - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -2, 2);
+
+        // a time that isn't a number calls only the error action
+        string url = API.serverURL;
+        int calls = 0, errors = 0;
+        using (var bad = new MalformedServer())
+        {
+            API.serverURL = bad.Url;
+            game.Run(() => ServerTime.RegetServerTime(() => calls++, () => errors++));
+            API.serverURL = url;
+        }
+        Assert.Equal((0, 1), (calls, errors));
+    }
+
+    // job 9: all hints bought on the hint screen after the list was left: the list's update passes, the more-hint coin goes
+    [Fact]
+    public void AllHintsBoughtUpdateTheScreenShownAfterTheOtherWasLeft()
+    {
+        game.HideServerError();
+        Layout_HintList.sendNumber = 1;
+        game.Run(() => L3_LayoutController.ChangeLayout("Layout_HintList"), 2);
+        game.Run(() => L3_LayoutController.ChangeLayout("Layout_Hint"), 2);
+        var coin = GameFixture.Layouts().Single(g => g.name == "Layout_Hint(Clone)").transform.Find("Hint_MoreCoin").gameObject;
+        Assert.True(coin.activeSelf);
+        Action bought = () => { Layout_HintList.HintListUpdate(); Layout_Hint.HintUpdate(); }; // Popup_AllHintOpen の購入成功時
+        game.Run(bought, 0);
+        Assert.False(coin.activeSelf);
+
+        // and on the list after the hint screen was left, the list's coins go
+        game.Run(() => L3_LayoutController.ChangeLayout("Layout_HintList"), 2);
+        var coins = GameFixture.Layouts().Single(g => g.name == "Layout_HintList(Clone)").transform.Find("ListParent").Cast<Transform>().Select(t => t.Find("ListCoin").gameObject).ToList();
+        Assert.Equal(6, coins.Count(c => c.activeSelf));
+        game.Run(bought, 0);
+        Assert.Equal(0, coins.Count(c => c.activeSelf));
     }
 
     // job 18: GentlmanStone.DownLoadDiaCount takes stoneCount from the server; API.RetryAPIRequest repeats that request

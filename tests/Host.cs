@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 
 // The game as the README starts it: the server stand-in on a free loopback port, then the example host fed commands.
 public sealed class Server : IDisposable
@@ -26,6 +28,40 @@ public sealed class Server : IDisposable
     {
         process.Kill();
         process.WaitForExit();
+    }
+}
+
+// A server that answers every request as a success, with a value the game can't read (a user id alone: no number, no other keys).
+public sealed class MalformedServer : IDisposable
+{
+    readonly HttpListener http = new HttpListener();
+    public readonly string Url = "http://127.0.0.1:" + Host.FreePort() + "/";
+
+    public MalformedServer()
+    {
+        http.Prefixes.Add(Url);
+        http.Start();
+        Task.Run(() =>
+        {
+            try
+            {
+                while (true)
+                {
+                    var ctx = http.GetContext();
+                    string key = L3_Blowfish.GetDornetroBlowfishDecodedText(ctx.Request.QueryString["a"], "MODE_KEY").ToUpperInvariant() + "_KEY_";
+                    string answer = "{\"APIReturn\":\"Success\",\"maintenanceFlag\":\"0\",\"needUpdateVersionAndroid\":\"0\",\"value\":\"{\\\"userId\\\":\\\"1\\\"}\"}";
+                    answer = L3_Blowfish.GetDornetroBlowfishEncodedText(L3_Blowfish.GetDornetroBlowfishEncodedText(answer, key + 3), key + 4);
+                    ctx.Response.OutputStream.Write(Encoding.UTF8.GetBytes("xx" + answer));
+                    ctx.Response.Close();
+                }
+            }
+            catch (Exception) { } // 止めた
+        });
+    }
+
+    public void Dispose()
+    {
+        http.Stop();
     }
 }
 

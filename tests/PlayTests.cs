@@ -68,6 +68,14 @@ public class PlayTests
             Assert.Contains("Popup_Tutorial(Clone)", s[5]);
             Assert.Contains("\"L3_PlayerPrefs_Generation\":1", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
         }
+
+        // user data the game can't read: no login, not even at a second try; the title stays
+        using (var bad = new MalformedServer())
+        {
+            var s = Screens(Host.Play(bad.Url, Host.NewData(), "tap ButtonStart 2; tap ButtonStart 2; screen"));
+            Assert.Contains("Layout_Title(Clone)", s[1]);
+            Assert.DoesNotContain("Layout_Game", s[1]);
+        }
     }
 
     // 3. Continue after a restart keeps the items and flags.

@@ -133,6 +133,8 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            // Unityと同じく、破棄したオブジェクトには触れない
+            if (destroyed) throw new InvalidOperationException("The GameObject '" + name + "' has been destroyed but you are still trying to access it.");
             activeField = value;
             if (value) AwakeTree();
         }

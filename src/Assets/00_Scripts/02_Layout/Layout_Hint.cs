@@ -120,7 +120,7 @@ public class Layout_Hint : L3_LayoutController {
   }
 
   public static void HintUpdate() {
-    if(!GO.ContainsKey("Hint_MoreCoin")) { return; }
+    if(!GO.ContainsKey("Hint_MoreCoin") || GO["Hint_MoreCoin"] == null) { return; }
     GO["Hint_MoreCoin"].gameObject.SetActive(false);
   }
 

@@ -252,7 +252,7 @@ public class Layout_HintList : L3_LayoutController {
   }
 
   public static void HintListUpdate() {
-    if(!GO.ContainsKey("ListParent")) { return; }
+    if(!GO.ContainsKey("ListParent") || GO["ListParent"] == null) { return; }
     foreach(Transform TF_Parent in GO["ListParent"].transform) {
       TF_Parent.Find("ListCoin").gameObject.SetActive(false);
     }

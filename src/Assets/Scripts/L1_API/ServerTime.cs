@@ -13,6 +13,7 @@ public class ServerTime {
                 SetTime( int.Parse((string)o) );
             } catch (Exception e) {
                 errorAction();
+                return;
             }
 
             successAction();

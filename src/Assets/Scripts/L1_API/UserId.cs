@@ -58,7 +58,9 @@ public class UserId {
 
                 ServerTime.SetTime( int.Parse( (string)results["serverTime"] ) );
             } catch (Exception e) {
+                _id.Value = string.Empty;
                 errorAction();
+                return;
             }
             //ユーザー情報を取れたら課金データのリトライ
             GentlmanStone.RetryConsumeAndPointUp(()=>{});
