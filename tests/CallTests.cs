@@ -8,7 +8,6 @@ using System.Net;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -272,26 +271,13 @@ public class CallTests
             using (var w = new StreamWriter(archive.CreateEntry("Test.prefab").Open())) w.Write("{\"name\":\"Test\"}");
             using (var w = new StreamWriter(archive.CreateEntry("Note.txt").Open())) w.Write("七つの宝石");
         }
-        string url = "http://127.0.0.1:" + Host.FreePort() + "/";
-        using (var http = new HttpListener())
+        string url;
+        using (var http = Host.Serve(ctx =>
         {
-            http.Prefixes.Add(url);
-            http.Start();
-            Task.Run(() =>
-            {
-                try
-                {
-                    while (true)
-                    {
-                        var ctx = http.GetContext();
-                        if (ctx.Request.Url.AbsolutePath == "/calltests.bundle") ctx.Response.OutputStream.Write(zip.ToArray());
-                        else ctx.Response.StatusCode = 404;
-                        ctx.Response.Close();
-                    }
-                }
-                catch (Exception) { } // 止めた
-            });
-
+            if (ctx.Request.Url.AbsolutePath == "/calltests.bundle") ctx.Response.OutputStream.Write(zip.ToArray());
+            else ctx.Response.StatusCode = 404;
+        }, out url))
+        {
             L3_Asset.AddAssetBundleUrl("calltests", url + "calltests.bundle");
             L3_Asset.AddAssetBundleUrl("calltests_missing", url + "missing.bundle");
             L3_Asset.Add("CallTestsPrefab", L3_Asset.AssetType.AssetBundle, "calltests", "Test");

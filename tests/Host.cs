@@ -34,29 +34,18 @@ public sealed class Server : IDisposable
 // A server that answers every request as a success, with a value the game can't read (a user id alone: no number, no other keys).
 public sealed class MalformedServer : IDisposable
 {
-    readonly HttpListener http = new HttpListener();
-    public readonly string Url = "http://127.0.0.1:" + Host.FreePort() + "/";
+    readonly HttpListener http;
+    public readonly string Url;
 
     public MalformedServer()
     {
-        http.Prefixes.Add(Url);
-        http.Start();
-        Task.Run(() =>
+        http = Host.Serve(ctx =>
         {
-            try
-            {
-                while (true)
-                {
-                    var ctx = http.GetContext();
-                    string key = L3_Blowfish.GetDornetroBlowfishDecodedText(ctx.Request.QueryString["a"], "MODE_KEY").ToUpperInvariant() + "_KEY_";
-                    string answer = "{\"APIReturn\":\"Success\",\"maintenanceFlag\":\"0\",\"needUpdateVersionAndroid\":\"0\",\"value\":\"{\\\"userId\\\":\\\"1\\\"}\"}";
-                    answer = L3_Blowfish.GetDornetroBlowfishEncodedText(L3_Blowfish.GetDornetroBlowfishEncodedText(answer, key + 3), key + 4);
-                    ctx.Response.OutputStream.Write(Encoding.UTF8.GetBytes("xx" + answer));
-                    ctx.Response.Close();
-                }
-            }
-            catch (Exception) { } // 止めた
-        });
+            string key = L3_Blowfish.GetDornetroBlowfishDecodedText(ctx.Request.QueryString["a"], "MODE_KEY").ToUpperInvariant() + "_KEY_";
+            string answer = "{\"APIReturn\":\"Success\",\"maintenanceFlag\":\"0\",\"needUpdateVersionAndroid\":\"0\",\"value\":\"{\\\"userId\\\":\\\"1\\\"}\"}";
+            answer = L3_Blowfish.GetDornetroBlowfishEncodedText(L3_Blowfish.GetDornetroBlowfishEncodedText(answer, key + 3), key + 4);
+            ctx.Response.OutputStream.Write(Encoding.UTF8.GetBytes("xx" + answer));
+        }, out Url);
     }
 
     public void Dispose()
@@ -77,6 +66,29 @@ public static class Host
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
         return port;
+    }
+
+    // An HTTP server on a free loopback port that answers each request with answer, until it is stopped.
+    public static HttpListener Serve(Action<HttpListenerContext> answer, out string url)
+    {
+        url = "http://127.0.0.1:" + FreePort() + "/";
+        var http = new HttpListener();
+        http.Prefixes.Add(url);
+        http.Start();
+        Task.Run(() =>
+        {
+            try
+            {
+                while (true)
+                {
+                    var ctx = http.GetContext();
+                    answer(ctx);
+                    ctx.Response.Close();
+                }
+            }
+            catch (Exception) { } // 止めた
+        });
+        return http;
     }
 
     public static ProcessStartInfo Dotnet(string project, string dll)
