@@ -134,7 +134,7 @@ public class L3_OnPointerClick : MonoBehaviour, UnityEngine.EventSystems.IPointe
 
     public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData)
     {
-        if (L3_BlackOutController.enbaleBlackOut) return;
+        if (L3_BlackOutController.enableBlackOut) return;
         if (!enableChainClick && enableChainClickWait > 0) return;
         enableChainClickWait = 1;
         onClickAction();
@@ -154,7 +154,7 @@ public class L3_OnPointerPress : MonoBehaviour, UnityEngine.EventSystems.IPointe
 
     public void OnPointerDown(UnityEngine.EventSystems.PointerEventData eventData)
     {
-        if (L3_BlackOutController.enbaleBlackOut) return;
+        if (L3_BlackOutController.enableBlackOut) return;
         if (!enableChainClick && enableChainClickWait > 0) return;
         enableChainClickWait = 1;
         onPressAction();
@@ -173,7 +173,7 @@ public class L3_OnPointerUp : MonoBehaviour, UnityEngine.EventSystems.IPointerUp
 
     public void OnPointerUp(UnityEngine.EventSystems.PointerEventData eventData)
     {
-        if (L3_BlackOutController.enbaleBlackOut) return;
+        if (L3_BlackOutController.enableBlackOut) return;
         if (!enableChainClick && enableChainClickWait > 0) return;
         enableChainClickWait = 1;
         onReleaseAction();
@@ -191,7 +191,7 @@ public class L3_OnPointerEnter : MonoBehaviour, UnityEngine.EventSystems.IPointe
     float enableChainClickWait;
     public void OnPointerEnter(UnityEngine.EventSystems.PointerEventData eventData)
     {
-        if (L3_BlackOutController.enbaleBlackOut) return;
+        if (L3_BlackOutController.enableBlackOut) return;
         if (!enableChainClick && enableChainClickWait > 0) return;
         enableChainClickWait = 1;
         onEnterAction();
@@ -209,7 +209,7 @@ public class L3_OnPointerExit : MonoBehaviour, UnityEngine.EventSystems.IPointer
     float enableChainClickWait;
     public void OnPointerExit(UnityEngine.EventSystems.PointerEventData eventData)
     {
-        if (L3_BlackOutController.enbaleBlackOut) return;
+        if (L3_BlackOutController.enableBlackOut) return;
         if (!enableChainClick && enableChainClickWait > 0) return;
         enableChainClickWait = 1;
         onExitAction();

@@ -50,7 +50,7 @@ public class L3_LayoutController : L3_MonoBehaviour
 
     private static void ReplaceLayout(string layoutName)
     {
-        Transform root = L3_LayoutRoot.lyaoutRootObject.transform;
+        Transform root = L3_LayoutRoot.layoutRootObject.transform;
         for (int i = 0; i < root.childCount; i++)
         {
             Destroy(root.GetChild(i).gameObject);

@@ -3,10 +3,10 @@ using UnityEngine;
 // L3_Prefabの"LayoutRoot"に付く。レイアウトはこの下に置かれる
 public class L3_LayoutRoot : MonoBehaviour
 {
-    public static GameObject lyaoutRootObject;
+    public static GameObject layoutRootObject;
 
     void Awake()
     {
-        lyaoutRootObject = gameObject;
+        layoutRootObject = gameObject;
     }
 }

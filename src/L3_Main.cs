@@ -24,7 +24,7 @@ public class L3_Main : MonoBehaviour
     {
         if (pauseStatus)
         {
-            OnPause.OnPuaseAction();
+            OnPause.OnPauseAction();
         }
         else
         {
@@ -41,6 +41,6 @@ public class L3_Main : MonoBehaviour
     public static void LoadFirstLayoutForMainScene()
     {
         GameObject layout = Instantiate(L3_Initializer.gameFirstLayout);
-        layout.transform.parent = L3_LayoutRoot.lyaoutRootObject.transform;
+        layout.transform.parent = L3_LayoutRoot.layoutRootObject.transform;
     }
 }

@@ -14,7 +14,7 @@ public class Popup_NeedUpdate : L3_LayoutController
 			return;
 		}
 		GO = GameObject.Instantiate(L3_Asset.LoadPrefab("Popup_NeedUpdate")) as GameObject;
-		GO.transform.parent = L3_LayoutRoot.lyaoutRootObject.transform;
+		GO.transform.parent = L3_LayoutRoot.layoutRootObject.transform;
 	}
 
 	// 強制アップデートポップアップ非表示

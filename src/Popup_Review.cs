@@ -11,7 +11,7 @@ public class Popup_Review : L3_LayoutController
 	public static void View()
 	{
 		GO = GameObject.Instantiate(L3_Asset.LoadPrefab("Popup_Review")) as GameObject;
-		GO.transform.parent = L3_LayoutRoot.lyaoutRootObject.transform;
+		GO.transform.parent = L3_LayoutRoot.layoutRootObject.transform;
 	}
 
 	// レビューポップアップ非表示

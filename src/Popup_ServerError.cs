@@ -13,7 +13,7 @@ public class Popup_ServerError : L3_LayoutController
 		if (isViewing) return;
 
 		GO = GameObject.Instantiate(L3_Asset.LoadPrefab("Popup_ServerError")) as GameObject;
-		GO.transform.parent = L3_LayoutRoot.lyaoutRootObject.transform;
+		GO.transform.parent = L3_LayoutRoot.layoutRootObject.transform;
 
 		isViewing = true;
 	}

@@ -45,7 +45,7 @@ public sealed class GameFixture : IDisposable
 
     public static List<GameObject> Layouts()
     {
-        return L3_LayoutRoot.lyaoutRootObject.transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g != null).ToList();
+        return L3_LayoutRoot.layoutRootObject.transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g != null).ToList();
     }
 
     // サーバーエラーのポップアップを閉じておく

@@ -13,7 +13,7 @@ public class L3_BlackOutController : L3_MonoBehaviour
 
     static L3_BlackOutController blackOutController;
 
-    public static bool enbaleBlackOut
+    public static bool enableBlackOut
     {
         get
         {

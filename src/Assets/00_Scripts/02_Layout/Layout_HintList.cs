@@ -12,7 +12,7 @@ public class Layout_HintList : L3_LayoutController {
   private bool enableMove;
   private int count;
   private GameObject listBase;
-  private GameObject partycleTset;
+  private GameObject particleTest;
   private Transform listParent;
   private SpriteRenderer coinCountNumber1SR;
   private SpriteRenderer coinCountNumber10SR;
@@ -90,7 +90,7 @@ public class Layout_HintList : L3_LayoutController {
   void DisplayHintList() {
     listBase = GO["ListBase"];
     listBase.SetActive(false);
-    partycleTset = GO["PartycleTest"];
+    particleTest = GO["PartycleTest"];
     listParent = GO["ListParent"].transform;
 
     SetImage(1);

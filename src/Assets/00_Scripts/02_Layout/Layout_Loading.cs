@@ -14,7 +14,7 @@ public class Layout_Loading : L3_LayoutController {
       return;
     }
     GO = GameObject.Instantiate(L3_Asset.LoadPrefab("Layout_Loading"));
-    GO.transform.parent = L3_LayoutRoot.lyaoutRootObject.transform;
+    GO.transform.parent = L3_LayoutRoot.layoutRootObject.transform;
   }
 
   public static void Hide() {

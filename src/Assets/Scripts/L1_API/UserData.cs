@@ -38,7 +38,7 @@ public class UserData {
         if (UserData.GetComplete() == Layout_Game.coinMax) return;
         
         L3_PlayerPrefs.SetInt("HintCoin", UserData.GetHintCoin() + 1);
-        CountDownComplete();
+        CountUpComplete();
 
     }
     static public void CountDownHintCoin(int count){
@@ -48,7 +48,7 @@ public class UserData {
     static public int GetComplete(){
         return L3_PlayerPrefs.GetInt("Complete");
     }
-    static public void CountDownComplete(){
+    static public void CountUpComplete(){
         L3_PlayerPrefs.SetInt("Complete", UserData.GetComplete() + 1);
     }
 

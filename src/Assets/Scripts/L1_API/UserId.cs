@@ -87,15 +87,15 @@ public class UserId {
     static private string GetUUID(){
         if(testUUID != string.Empty) return testUUID;
 
-        string UpStrageUUID = PlayerPrefs.GetString( "AuthUniqueId", string.Empty);
+        string storedUUID = PlayerPrefs.GetString( "AuthUniqueId", string.Empty);
 
-        if(UpStrageUUID == string.Empty){
+        if(storedUUID == string.Empty){
             //端末IDを初回取得時に保持することで、ユーザーID確定
-            UpStrageUUID = Guid.NewGuid().ToString();
-            PlayerPrefs.SetString( "AuthUniqueId", UpStrageUUID);
+            storedUUID = Guid.NewGuid().ToString();
+            PlayerPrefs.SetString( "AuthUniqueId", storedUUID);
         }
 
-        return UpStrageUUID;
+        return storedUUID;
     }
 
     static public void AfterLogin(Action successAction){

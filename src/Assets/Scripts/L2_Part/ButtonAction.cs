@@ -10,12 +10,12 @@ public class ButtonAction : L3_MonoBehaviour {
     public int actionType;
 
     private void Awake() {
-        if (actionType == 0) ActionType();
+        if (actionType == 0) ActionType0();
         else if (actionType == 1) ActionType1();
         if (actionType == 2) ActionType2();
     }
 
-    private void ActionType() {
+    private void ActionType0() {
         TF = transform;
         baseScale = TF.localScale.x;
 

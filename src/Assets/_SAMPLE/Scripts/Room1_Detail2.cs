@@ -332,10 +332,10 @@ public class Layout_Room1_Detail2 : L3_LayoutController
 		}
 	}
 	
-	void JewelShine(int juwelNumber)
+	void JewelShine(int jewelNumber)
 	{
-		Debug.Log("とおた" + juwelNumber);
-		_anim = roomGO["Jewel_" + juwelNumber].GetComponent<Animator>();
+		Debug.Log("とおた" + jewelNumber);
+		_anim = roomGO["Jewel_" + jewelNumber].GetComponent<Animator>();
 		_anim.Play("JewelMaido",0,Random.Range(0.0f,10.0f));
 	}
 

@@ -13,7 +13,7 @@ public class Popup_Maintenance : L3_LayoutController {
       return;
     }
     GO = GameObject.Instantiate(L3_Asset.LoadPrefab("Popup_Maintenance"));
-    GO.transform.parent = L3_LayoutRoot.lyaoutRootObject.transform;
+    GO.transform.parent = L3_LayoutRoot.layoutRootObject.transform;
     GO.GetComponent<Popup_Maintenance>().Find("Text").GetComponent<TextMesh>().text = body;
   }
 

@@ -4,7 +4,7 @@ public class OnPause
 {
 	private static int onPauseTime = 0;
 	
-	public static System.Action OnPuaseAction = () =>
+	public static System.Action OnPauseAction = () =>
 	{
 		if (ServerTime.IsSynced == false) return;
 		onPauseTime = ServerTime.GetUnixTime ();

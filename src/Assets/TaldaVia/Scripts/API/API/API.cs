@@ -106,7 +106,7 @@ public class API
 			errorAction_forRetry = errorAction;
 		}
 		
-		System.Action finalyErrorAction = () =>
+		System.Action finallyErrorAction = () =>
 		{
 			// ローディングポップアップを消去しないリストになければサーバーエラーを表示
 			if (System.Array.IndexOf (disableLoadingPopupKey, apiMode) == -1)
@@ -122,7 +122,7 @@ public class API
 		// 対象モードが存在しない場合はエラーを吐いて終了する
 		if (keySetting.ContainsKey (apiMode) == false)
 		{
-			finalyErrorAction ();
+			finallyErrorAction ();
 			return;
 		}
 		
@@ -159,14 +159,14 @@ public class API
 			// サーバー通信に失敗したら、以降の処理は行わない
 			if (jsonObj == null)
 			{
-				finalyErrorAction ();
+				finallyErrorAction ();
 				return;
 			}
 			
 			// 成功していれば処理を続ける
 			if (IsAPIRequestSuccess (jsonObj) == false)
 			{
-				finalyErrorAction ();
+				finallyErrorAction ();
 				return;
 			}
 
@@ -211,7 +211,7 @@ public class API
 			Popup_ServerError.Hide ();
 			
 			successAction (jsonObj ["value"]);
-		}, finalyErrorAction);
+		}, finallyErrorAction);
 	}
 	
 	// APIリクエスト最終リトライ
