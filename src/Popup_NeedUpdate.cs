@@ -13,7 +13,7 @@ public class Popup_NeedUpdate : L3_LayoutController
 		{
 			return;
 		}
-		GO = GameObject.Instantiate(L3_Asset.LoadPrefab("Popup_NeedUpdate")) as GameObject;
+		GO = GameObject.Instantiate(L3_Asset.LoadPrefab("Popup_NeedUpdate"));
 		GO.transform.parent = L3_LayoutRoot.layoutRootObject.transform;
 	}
 

@@ -10,7 +10,7 @@ public class Popup_Review : L3_LayoutController
 	// レビューポップアップ表示
 	public static void View()
 	{
-		GO = GameObject.Instantiate(L3_Asset.LoadPrefab("Popup_Review")) as GameObject;
+		GO = GameObject.Instantiate(L3_Asset.LoadPrefab("Popup_Review"));
 		GO.transform.parent = L3_LayoutRoot.layoutRootObject.transform;
 	}
 

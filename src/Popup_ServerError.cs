@@ -12,7 +12,7 @@ public class Popup_ServerError : L3_LayoutController
 	{
 		if (isViewing) return;
 
-		GO = GameObject.Instantiate(L3_Asset.LoadPrefab("Popup_ServerError")) as GameObject;
+		GO = GameObject.Instantiate(L3_Asset.LoadPrefab("Popup_ServerError"));
 		GO.transform.parent = L3_LayoutRoot.layoutRootObject.transform;
 
 		isViewing = true;

@@ -71,10 +71,8 @@ public class Popup_UseHintCoin : L3_LayoutController
 
 	private void NotEnoughHintCoin()
 	{
-		GameObject GO = GameObject.Instantiate(L3_Asset.LoadPrefab("Popup_NotEnoughHintCoin")) as GameObject;
-		Transform trans = this.gameObject.transform.parent.gameObject.transform;
-
-		GO.transform.parent = trans;
+		GameObject GO = GameObject.Instantiate(L3_Asset.LoadPrefab("Popup_NotEnoughHintCoin"));
+		GO.transform.parent = this.transform.parent;
 
 		// このポップアップを消す
 		GameObject.Destroy(this.gameObject);

@@ -36,11 +36,6 @@ public class Layout_Game : L3_LayoutController
 
     private string firstRoom = "Layout_Room1";
 
-    public Layout_Game() :
-        base()
-    {
-    }
-
     static Layout_Game()
     {
         itemText = new Dictionary<int, string>()

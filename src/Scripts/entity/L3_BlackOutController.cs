@@ -52,7 +52,7 @@ public class L3_BlackOutController : L3_MonoBehaviour
 
         for (var i = 1; i <= L3_BlackOutController.fadeFrameCount; ++i)
         {
-            SR.color = new Color(imageColor.r, imageColor.g, imageColor.b, 1f - ((float)i / (float)L3_BlackOutController.fadeFrameCount));
+            SR.color = new Color(imageColor.r, imageColor.g, imageColor.b, 1f - ((float)i / L3_BlackOutController.fadeFrameCount));
 
             yield return null;
         }
@@ -89,7 +89,7 @@ public class L3_BlackOutController : L3_MonoBehaviour
     {
         for (var i = 1; i <= L3_BlackOutController.fadeFrameCount; ++i)
         {
-            SR.color = new Color(imageColor.r, imageColor.g, imageColor.b, ((float)i / (float)L3_BlackOutController.fadeFrameCount));
+            SR.color = new Color(imageColor.r, imageColor.g, imageColor.b, ((float)i / L3_BlackOutController.fadeFrameCount));
             yield return null;
         }
 

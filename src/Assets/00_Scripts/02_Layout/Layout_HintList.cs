@@ -130,7 +130,7 @@ public class Layout_HintList : L3_LayoutController {
     for(int i = 1; i <= 6; i++) {
       int i_copy = i;
 
-      float time = i_copy / (float)13 + 0.1f;
+      float time = i_copy / 13f + 0.1f;
       count = ((page - 1) * 6) + i_copy;
 
       if(count == hintCount + 1) {
@@ -143,7 +143,7 @@ public class Layout_HintList : L3_LayoutController {
         return;
       }
 
-      GameObject listObject = GameObject.Instantiate(listBase) as GameObject;
+      GameObject listObject = GameObject.Instantiate(listBase);
       listObject.name = "List_" + count;
       listObject.transform.parent = listParent;
       listObject.transform.localScale = new Vector3(1,1,1);
@@ -182,7 +182,7 @@ public class Layout_HintList : L3_LayoutController {
 
     if(maxCount != 0) {
       foreach(Transform TF in listParent) {
-        float time = cnt / (float)13;
+        float time = cnt / 13f;
 
         AddAnimationTask(
             "DeleteList" + TF,

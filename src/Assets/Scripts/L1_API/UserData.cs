@@ -16,10 +16,10 @@ public class UserData {
     static public int nowRoom = 1;
 
     static public bool GetFlag(string progress){
-        return L3_PlayerPrefs.GetBool(string.Empty + progress);
+        return L3_PlayerPrefs.GetBool(progress);
     }
     static public void SetFlag(string progress, bool flag = true){
-        L3_PlayerPrefs.SetBool(string.Empty + progress, flag);
+        L3_PlayerPrefs.SetBool(progress, flag);
     }
 
 

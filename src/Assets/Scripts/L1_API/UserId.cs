@@ -14,7 +14,7 @@ public class UserId {
     static private Estring _id = new Estring(string.Empty);
 
     //APIアクセス数
-    static private Elong _apiCallCount = new Elong((long)0);
+    static private Elong _apiCallCount = new Elong(0);
 
     //------- publicプロパティ ------//
     static public string uniqueId {

@@ -5,7 +5,7 @@ public class Elong  {
     private string codeKey;
     private string codedValue;
 
-    public Elong(long firstValue = (long)0){
+    public Elong(long firstValue = 0){
         //暗号解読キー
         codeKey = "" + UnityEngine.Random.Range(100000, 999999); //殆ど被る可能性がない
         //フィールドの値を初期化
