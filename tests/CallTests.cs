@@ -82,7 +82,7 @@ public class CallTests
         return list == null ? new List<Dictionary<string, object>>() : list.Cast<Dictionary<string, object>>().ToList();
     }
 
-    // job 9: a purchase that succeeds goes to the server (payAndroid), which refuses it; it waits in the retry list
+    // a purchase that succeeds goes to the server (payAndroid), which refuses it; it waits in the retry list
     [Fact]
     public void PaidPurchaseRefusedByServerWaitsInRetryList()
     {
@@ -112,7 +112,7 @@ public class CallTests
         PlayerPrefs.SetString("L2_UpStoneRetryList", string.Empty);
     }
 
-    // job 14: resuming after more than 30 minutes goes back to the title; after less, server time is fetched again
+    // resuming after more than 30 minutes goes back to the title; after less, server time is fetched again
     [Fact]
     public void ResumeAfterHalfAnHourGoesToTitleElseRefetchesServerTime()
     {
@@ -138,7 +138,7 @@ public class CallTests
         Assert.InRange(ServerTime.GetUnixTime() - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -2, 2);
     }
 
-    // job 18: ErrorLog.SendErrorLog and ServerTime.RegetServerTime reach the server
+    // ErrorLog.SendErrorLog and ServerTime.RegetServerTime reach the server
     [Fact]
     public void ErrorLogAndServerTimeReachTheServer()
     {
@@ -164,7 +164,7 @@ public class CallTests
         Assert.Equal((0, 1), (calls, errors));
     }
 
-    // job 9: all hints bought on the hint screen after the list was left: the list's update passes, the more-hint coin goes
+    // all hints bought on the hint screen after the list was left: the list's update passes, the more-hint coin goes
     [Fact]
     public void AllHintsBoughtUpdateTheScreenShownAfterTheOtherWasLeft()
     {
@@ -186,7 +186,7 @@ public class CallTests
         Assert.Equal(0, coins.Count(c => c.activeSelf));
     }
 
-    // job 18: GentlmanStone.DownLoadDiaCount takes stoneCount from the server; API.RetryAPIRequest repeats that request
+    // GentlmanStone.DownLoadDiaCount takes stoneCount from the server; API.RetryAPIRequest repeats that request
     [Fact]
     public void DiaCountFromServerAndRetryRepeatsTheLastRequest()
     {
@@ -203,7 +203,7 @@ public class CallTests
         Assert.Equal(2, calls);
     }
 
-    // job 18: RetryConsumeAndPointUp sends the kept purchases again; refused, they are kept again. An empty list succeeds at once.
+    // RetryConsumeAndPointUp sends the kept purchases again; refused, they are kept again. An empty list succeeds at once.
     [Fact]
     public void RetryConsumeAndPointUpSendsTheKeptList()
     {
@@ -222,7 +222,7 @@ public class CallTests
         Assert.True(succeeded);
     }
 
-    // job 19: a local notification is set through the native plug-in for now + the seconds given
+    // a local notification is set through the native plug-in for now + the seconds given
     [Fact]
     public void LocalNotificationIsSetForTheTimeAfter()
     {
@@ -235,7 +235,7 @@ public class CallTests
         Assert.InRange(at, from.AddSeconds(-1), to);
     }
 
-    // job 20: DummyData's modes have no keys in API: both requests fail at once, with the server error popup
+    // DummyData's modes have no keys in API: both requests fail at once, with the server error popup
     [Fact]
     public void DummyDataFailsAtOnceWithServerError()
     {
@@ -261,7 +261,7 @@ public class CallTests
         game.HideServerError();
     }
 
-    // job 21: an asset bundle downloaded from a URL gives its assets; rules: an unknown name and a bundle not downloaded give null
+    // an asset bundle downloaded from a URL gives its assets; rules: an unknown name and a bundle not downloaded give null
     [Fact]
     public void AssetBundleDownloadsAndLoads()
     {
@@ -302,7 +302,7 @@ public class CallTests
         }
     }
 
-    // job 16: a button with ButtonAction shrinks on press and comes back on release
+    // a button with ButtonAction shrinks on press and comes back on release
     [Fact]
     public void ButtonActionShrinksOnPressAndComesBack()
     {
@@ -314,7 +314,7 @@ public class CallTests
         UnityEngine.Object.Destroy(button.parent.gameObject);
     }
 
-    // job 22: Estring and Elong keep their values through L3_Blowfish
+    // Estring and Elong keep their values through L3_Blowfish
     [Fact]
     public void EstringAndElongKeepTheirValues()
     {

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// The jobs of JOBS.md played through the example host, checked in what it prints.
+// The game's screens and play, through the example host, checked in what it prints.
 public class PlayTests
 {
     const string Tutorial = "\"0_isTutorial\":1";
@@ -32,7 +32,7 @@ public class PlayTests
         return string.Join("; ", Enumerable.Repeat(command, times));
     }
 
-    // 1. Start: the title under the L3 overlay; the debug button only in a debug build.
+    // Start: the title under the L3 overlay; the debug button only in a debug build.
     [Fact]
     public void StartShowsTheTitleUnderTheOverlay()
     {
@@ -47,7 +47,7 @@ public class PlayTests
         }
     }
 
-    // 2. New game with saved progress: Popup_StartConf, No and the backdrop close it, Yes erases and starts story 1, then the tutorial.
+    // New game with saved progress: Popup_StartConf, No and the backdrop close it, Yes erases and starts story 1, then the tutorial.
     [Fact]
     public void NewGameOverSavedProgressAsksThenPlaysStoryOne()
     {
@@ -78,7 +78,7 @@ public class PlayTests
         }
     }
 
-    // 3. Continue after a restart keeps the items and flags.
+    // Continue after a restart keeps the items and flags.
     [Fact]
     public void ContinueAfterARestartKeepsItemsAndFlags()
     {
@@ -94,7 +94,7 @@ public class PlayTests
         }
     }
 
-    // 5. Items: pick up shows Popup_GetItem and fills the next slot; select, tap the selected one again for its popup and description.
+    // Items: pick up shows Popup_GetItem and fills the next slot; select, tap the selected one again for its popup and description.
     [Fact]
     public void ItemsArePickedSelectedAndDescribed()
     {
@@ -115,7 +115,7 @@ public class PlayTests
         }
     }
 
-    // 6. A scenery tap shows Sakura's line with her face; tapping the text closes it.
+    // A scenery tap shows Sakura's line with her face; tapping the text closes it.
     [Fact]
     public void TapTextShowsSakurasLineAndClosesOnTap()
     {
@@ -127,7 +127,7 @@ public class PlayTests
         }
     }
 
-    // 7. Hint coins: counter and remaining number, Popup_HintCoinComplete at the fifth.
+    // Hint coins: counter and remaining number, Popup_HintCoinComplete at the fifth.
     [Fact]
     public void FifthHintCoinCompletes()
     {
@@ -146,7 +146,7 @@ public class PlayTests
         }
     }
 
-    // 8. Hints: the list over 3 pages, a coin opens a hint and its more hint, links, back buttons.
+    // Hints: the list over 3 pages, a coin opens a hint and its more hint, links, back buttons.
     [Fact]
     public void HintListPagesAndCoinOpenedHints()
     {
@@ -187,7 +187,7 @@ public class PlayTests
         }
     }
 
-    // 9 (first half). All hints for a purchase: the billing stand-in answers unpaid, so no hint opens.
+    // All hints for a purchase: the billing stand-in answers unpaid, so no hint opens.
     [Fact]
     public void AllHintOpenUnpaidOpensNothing()
     {
@@ -205,7 +205,7 @@ public class PlayTests
         }
     }
 
-    // 12. Server: an unreachable server shows Layout_Loading, then Popup_ServerError; its backdrop goes back to the title.
+    // Server: an unreachable server shows Layout_Loading, then Popup_ServerError; its backdrop goes back to the title.
     [Fact]
     public void UnreachableServerShowsServerErrorAndBackdropGoesToTitle()
     {
@@ -219,7 +219,7 @@ public class PlayTests
         Assert.DoesNotContain("BlackOut", s[3]); // the title was laid out again through a black-out fade
     }
 
-    // 12. Server: maintenance shows the server's text; its button goes back to the title.
+    // Server: maintenance shows the server's text; its button goes back to the title.
     [Fact]
     public void MaintenanceShowsTheServersTextAndGoesBackToTitle()
     {
@@ -233,7 +233,7 @@ public class PlayTests
         }
     }
 
-    // 12. Server: a newer version asked shows Popup_NeedUpdate; OK opens the store.
+    // Server: a newer version asked shows Popup_NeedUpdate; OK opens the store.
     [Fact]
     public void NeedUpdateOpensTheStore()
     {
@@ -247,7 +247,7 @@ public class PlayTests
         }
     }
 
-    // 13. Review on the title after the ending: review opens the store, later closes and asks again, never-again stops it.
+    // Review on the title after the ending: review opens the store, later closes and asks again, never-again stops it.
     [Fact]
     public void ReviewAfterTheEnding()
     {
@@ -270,7 +270,7 @@ public class PlayTests
         }
     }
 
-    // 15. Debug build: the debug button toggles the log window with the last lines logged.
+    // Debug build: the debug button toggles the log window with the last lines logged.
     [Fact]
     public void DebugButtonTogglesTheLogWindow()
     {
@@ -285,7 +285,7 @@ public class PlayTests
         }
     }
 
-    // 16. A tap leaves a tap effect that goes after a second.
+    // A tap leaves a tap effect that goes after a second.
     [Fact]
     public void TapEffectGoesAfterASecond()
     {
@@ -298,7 +298,7 @@ public class PlayTests
         }
     }
 
-    // 17. Sound: a new game without progress plays the button effect, then story 1's voices line by line.
+    // Sound: a new game without progress plays the button effect, then story 1's voices line by line.
     [Fact]
     public void EffectsAndVoicesArePlayed()
     {
