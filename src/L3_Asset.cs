@@ -87,7 +87,7 @@ public class L3_Asset
         if (types[fileName] == AssetType.Resources)
         {
             string folderPath = targets[fileName];
-            if (folderPath.Substring(folderPath.Length - 1, 1) != "/")
+            if (folderPath.Length > 0 && folderPath.Substring(folderPath.Length - 1, 1) != "/")
             {
                 folderPath += "/";
             }

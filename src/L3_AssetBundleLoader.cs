@@ -17,6 +17,12 @@ public class L3_AssetBundleLoader : MonoBehaviour
         AssetBundle bundle = null;
         if (!request.isNetworkError && !request.isHttpError)
         {
+            // 同じバンドルは二重に読み込めないので、読み込み済みなら先に解放する
+            if (bundles.ContainsKey(assetBundleName))
+            {
+                bundles[assetBundleName].Unload(false);
+                bundles.Remove(assetBundleName);
+            }
             bundle = AssetBundle.LoadFromMemory(request.downloadHandler.data);
         }
         request.Dispose();
@@ -26,10 +32,6 @@ public class L3_AssetBundleLoader : MonoBehaviour
             L3_Debug.LogWarning("L3_AssetBundleLoader:「" + assetBundleName + "」のダウンロードに失敗しました");
             if (errorAction != null) errorAction();
             yield break;
-        }
-        if (bundles.ContainsKey(assetBundleName))
-        {
-            bundles[assetBundleName].Unload(false);
         }
         bundles[assetBundleName] = bundle;
         if (successAction != null) successAction();

@@ -144,6 +144,8 @@ public class CallTests
     {
         string printed = game.Run(() => ErrorLog.SendErrorLog("test", "value1"));
         Assert.Contains("[Log] エラーログの送信成功", printed);
+        printed = game.Run(() => ErrorLog.SendErrorLog("test", "a \"quoted\" C:\\path"));
+        Assert.Contains("[Log] エラーログの送信成功", printed);
 
         ServerTime.SetTime(1000);
         bool succeeded = false;
@@ -261,7 +263,7 @@ public class CallTests
         game.HideServerError();
     }
 
-    // an asset bundle downloaded from a URL gives its assets; rules: an unknown name and a bundle not downloaded give null
+    // an asset bundle downloaded from a URL gives its assets, also when downloaded again; rules: an unknown name and a bundle not downloaded give null; an asset in the Resources root loads
     [Fact]
     public void AssetBundleDownloadsAndLoads()
     {
@@ -298,8 +300,30 @@ public class CallTests
             Assert.True(L3_Asset.IsDownLoaded("calltests"));
             Assert.Equal("Test", L3_Asset.LoadPrefab("CallTestsPrefab").name);
             Assert.Equal("七つの宝石", ((TextAsset)L3_Asset.Load("CallTestsNote", typeof(TextAsset))).text);
+
+            // downloaded again under the same name (the old bundle goes first)
+            game.Run(() => L3_Asset.DownloadAssetBundle("calltests", () => loading++, () => success++, () => error++));
+            Assert.Equal((3, 2, 1), (loading, success, error));
+            Assert.Equal("Test", L3_Asset.LoadPrefab("CallTestsPrefab").name);
             http.Stop();
         }
+
+        // an asset in the Resources root
+        L3_Asset.Add("CallTestsRoot", L3_Asset.AssetType.Resources, "", "L3_Prefab");
+        Assert.Equal("L3_Prefab", L3_Asset.LoadPrefab("CallTestsRoot").name);
+    }
+
+    // SpriteManager: after SetSprite of another folder, GetSprite finds that folder's sprites
+    [Fact]
+    public void SpriteManagerGivesTheSpritesOfTheLastFolderSet()
+    {
+        var manager = new GameObject("CallTestsSprites").AddComponent<SpriteManager>();
+        manager.SetSprite("Scenes/MainScene/Layout/Game/Room/Image/Room1/Detail5");
+        Assert.Equal("Room1_Detail5_Number_9", manager.GetSprite("Room1_Detail5_Number_9").name);
+        manager.SetSprite("Scenes/MainScene/Layout/Game/Room/Image/Room3/Detail3");
+        Assert.Equal("Room3_Detail3_TVImage_1", manager.GetSprite("Room3_Detail3_TVImage_1").name);
+        Assert.Null(manager.GetSprite("Room1_Detail5_Number_9"));
+        UnityEngine.Object.Destroy(manager.gameObject);
     }
 
     // a button with ButtonAction shrinks on press and comes back on release

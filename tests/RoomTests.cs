@@ -166,5 +166,12 @@ public class RoomTests
         Assert.Contains("Hammer", s[1]);
         Assert.DoesNotContain("Popup_GetItem", s[1]);
         Assert.DoesNotContain("[Sound] item_get", s[0]);
+
+        // a bag filled again in a slot that a use emptied, not the last one, is full too
+        s = Continue("Item1=8 Item3=12 Item4=13 Item5=10",
+            "tap Vase; tap JewelOrange; tap BackAlpha; tap RoomChangeArrowBack; tap RoomChangeArrowRight; tap FoliagePlant; tap Hammer; screen");
+        Assert.Equal("8 1 12 13 10", All(s[0], @"Item_\d sprite=Item_(\d+)"));
+        Assert.Contains("TapText text=\"アイテムがいっぱいみたいです\"", s[0]);
+        Assert.Contains("Hammer", s[0]);
     }
 }

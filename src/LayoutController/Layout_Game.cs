@@ -324,7 +324,7 @@ public class Layout_Game : L3_LayoutController
                 UserData.SetItemNumber(n, itemNumber);
                 OpenPopup(itemNumber); // 入手ポップアップを表示
                 SetItemBagImage();
-                if (n == 5)
+                if (System.Array.TrueForAll(new int[] { 1, 2, 3, 4, 5 }, i => UserData.GetItemNumber(i) != 0)) // 空きがなくなった
                 {
                     UserData.SetFlag("ItemMax", true);
                 }

@@ -139,6 +139,7 @@ namespace UnityEngine
     // アセットバンドル：Resources と同じ形のファイルを固めた zip
     public class AssetBundle : Object
     {
+        static readonly List<AssetBundle> loaded = new List<AssetBundle>();
         readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
 
         public static AssetBundle LoadFromMemory(byte[] binary)
@@ -153,6 +154,9 @@ namespace UnityEngine
                     bundle.files[entry.FullName] = data.ToArray();
                 }
             }
+            // Unity と同じく、同じファイルのバンドルが読み込み済みなら読み込めない (null)
+            if (loaded.Any(b => b.files.Keys.OrderBy(k => k).SequenceEqual(bundle.files.Keys.OrderBy(k => k)))) return null;
+            loaded.Add(bundle);
             return bundle;
         }
 
@@ -170,6 +174,7 @@ namespace UnityEngine
         public void Unload(bool unloadAllLoadedObjects)
         {
             files.Clear();
+            loaded.Remove(this);
         }
     }
 }

@@ -53,10 +53,10 @@ public class ButtonAction : L3_MonoBehaviour {
             TaskAllClear();
             float beforeScale = baseScaleX;
             float nextScale = baseScaleX / 1.05f;
-            AddAnimationTask("OnPress", 0.1f, 0.0f, 0.0f, beforeScale, nextScale, L3_Easing.Linear, null, null, (float r) => { TF.localScale = new Vector3(r, r, 1); }, null);
+            AddAnimationTask("OnPress", 0.1f, 0.0f, 0.0f, beforeScale, nextScale, L3_Easing.Linear, null, null, (float r) => { TF.localScale = new Vector3(r, baseScaleY, 1); }, null);
             nextScale = TF.localScale.x;
             beforeScale = baseScaleX;
-            AddAnimationTask("OnPress", 0.05f, 0.0f, 0.0f, nextScale, beforeScale, L3_Easing.Linear, null, null, (float r) => { TF.localScale = new Vector3(r, r, 1); }, null);
+            AddAnimationTask("OnPress", 0.05f, 0.0f, 0.0f, nextScale, beforeScale, L3_Easing.Linear, null, null, (float r) => { TF.localScale = new Vector3(r, baseScaleY, 1); }, null);
         });
     }
 

@@ -15,6 +15,7 @@ public class SpriteManager : MonoBehaviour {
         Sprite[] spriteListWork = Resources.LoadAll<Sprite>(setPath);
 
         spriteList = new Sprite[ spriteListWork.Length ];
+        spriteKey = null;
 
         int i_spriteList = -1;
         foreach (Sprite sprite in spriteListWork) {
